@@ -1,0 +1,98 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Applies camera-relative forces to the ball from keys or on-screen controls and holds the life
+/// count.
+/// </summary>
+public class forceToBall : MonoBehaviour
+{
+    public static forceToBall _instance;
+
+    public bool isNavPressed;
+
+    private Rigidbody rb;
+
+    public GameObject con;
+
+    public Transform camDir;
+
+    public bool isLife;
+
+    public int life_of_player;
+
+    public TextMesh lifeDisp;
+
+    public int Curlevel;
+
+    private void Awake()
+    {
+        _instance = this;
+        if (PlayerPrefs.HasKey("InfiniteLives"))
+        {
+            int @int = PlayerPrefs.GetInt("InfiniteLives");
+            // InfiniteLives == 1 means unlimited lives, so isLife is false; any other stored value
+            // or no key means limited lives.
+            isLife = ((@int == 1) ? false : true);
+        }
+        else
+        {
+            isLife = true;
+        }
+    }
+
+    private void Start()
+    {
+        isNavPressed = false;
+        rb = base.gameObject.GetComponent<Rigidbody>();
+        Screen.fullScreen = false;
+        if (!isLife)
+        {
+            // With unlimited lives the count is pinned at 1, never reaching zero through this
+            // path.
+            life_of_player = 1;
+        }
+    }
+
+    private void Update()
+    {
+        bool f = con.GetComponent<OnDown>().f;
+        bool b = con.GetComponent<OnDown>().b;
+        bool l = con.GetComponent<OnDown>().l;
+        bool r = con.GetComponent<OnDown>().r;
+        if (Input.GetKey(KeyCode.W) || f)
+        {
+            // Forward is the direction from camera to ball, so "W" always pushes away from the
+            // view.
+            Vector3 vector = rb.position - camDir.position;
+            vector.Normalize();
+            Vector3 b2 = vector * 7f;
+            // Forward uses Acceleration, ignoring mass, while other directions use Force and scale
+            // with mass.
+            rb.AddForce(b2, ForceMode.Acceleration);
+        }
+        if (Input.GetKey(KeyCode.S) || b)
+        {
+            Vector3 vector2 = camDir.position - rb.position;
+            vector2.Normalize();
+            Vector3 b3 = vector2 * 6f;
+            rb.AddForce(b3, ForceMode.Force);
+        }
+        if (Input.GetKey(KeyCode.D) || r)
+        {
+            Vector3 vector3 = camDir.TransformDirection(Vector3.right);
+            vector3.Normalize();
+            Vector3 b4 = vector3 * 6f;
+            rb.AddForce(b4, ForceMode.Force);
+        }
+        if (Input.GetKey(KeyCode.A) || l)
+        {
+            Vector3 vector4 = camDir.TransformDirection(Vector3.left);
+            vector4.Normalize();
+            Vector3 b5 = vector4 * 6f;
+            rb.AddForce(b5, ForceMode.Force);
+        }
+        // Low drag while steering and high drag when idle, so the ball coasts briefly then slows.
+        rb.drag = ((f || b || r || l) ? 0.2f : 2f);
+    }
+}

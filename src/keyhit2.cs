@@ -1,0 +1,72 @@
+using DG.Tweening;
+using UnityEngine;
+
+/// <summary>
+/// Obstacle that rotates, ping-pongs vertically, or acts as a pressure key enabling a woodShake on
+/// jack.
+/// </summary>
+public class keyhit2 : MonoBehaviour
+{
+    public bool isRotate;
+
+    public bool isPingPong;
+
+    public GameObject jack;
+
+    public float mul;
+
+    private Transform trans;
+
+    private Vector3 curPos;
+
+    private void Start()
+    {
+        trans = base.transform;
+        curPos = trans.position;
+        if (isRotate)
+        {
+            StartCoroutine(RotateObstacle());
+        }
+        else if (isPingPong)
+        {
+            StartCoroutine(doPingPong());
+        }
+    }
+
+    private void OnCollisionEnter(Collision col)
+    {
+        if ((bool)col.collider.attachedRigidbody && !isPingPong && !isRotate)
+        {
+            base.transform.DOLocalMoveZ(-0.05f, 2f);
+            jack.GetComponent<woodShake>().enabled = true;
+        }
+    }
+
+    private void OnCollisionExit(Collision col)
+    {
+        if ((bool)col.collider.attachedRigidbody && !isPingPong && !isRotate)
+        {
+        }
+    }
+
+    private System.Collections.IEnumerator RotateObstacle()
+    {
+        while (true)
+        {
+            // mul is degrees per second around Z.
+            trans.Rotate(new Vector3(0f, 0f, Time.deltaTime * mul));
+            yield return null;
+        }
+    }
+
+    private System.Collections.IEnumerator doPingPong()
+    {
+        while (true)
+        {
+            // Y swings from -1.5 to 2.5 at 1.5 units per second; mul offsets the phase. X and Z
+            // are forced to 0.
+            trans.position = new Vector3(0f, Mathf.PingPong(1.5f * Time.time + mul, 4f) - 1.5f, 0f);
+            yield return null;
+        }
+    }
+}

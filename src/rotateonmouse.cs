@@ -1,0 +1,115 @@
+using UnityEngine;
+
+/// <summary>
+/// Orbit camera around target driven by touch drags outside the joystick area, with decaying
+/// velocity.
+/// </summary>
+public class rotateonmouse : MonoBehaviour
+{
+    /// <summary>
+    /// Static so the pose survives scene reloads; setCamera restores it on Start.
+    /// </summary>
+    public static Vector3 camPos;
+
+    public static Vector3 camEulers;
+
+    public float distance = 5f;
+
+    public float xSpeed = 120f;
+
+    public float ySpeed = 120f;
+
+    public float yMinLimit = -20f;
+
+    public float yMaxLimit = 80f;
+
+    public float distanceMin = 0.5f;
+
+    public float distanceMax = 15f;
+
+    public float smoothTime = 2f;
+
+    public Transform target;
+
+    private float rotationYAxis;
+
+    private float rotationXAxis;
+
+    private float velocityX;
+
+    private float velocityY;
+
+    private Rect JoyStick;
+
+    private bool isFirstTouch;
+
+    private void Awake()
+    {
+    }
+
+    private void Start()
+    {
+        setCamera();
+        Vector3 eulerAngles = base.transform.eulerAngles;
+        rotationYAxis = eulerAngles.y;
+        rotationXAxis = eulerAngles.x;
+        // Overrides inspector speeds with 15.
+        xSpeed = 15f;
+        ySpeed = 15f;
+        // Rect starts below the screen bottom, so in practice it covers the lower-right half where
+        // the joystick sits.
+        JoyStick = new Rect(Screen.width / 2, (float)(-Screen.height) / 1.5f, Screen.width, Screen.height);
+    }
+
+    private void Update()
+    {
+        if (!target)
+        {
+            return;
+        }
+        // Uses the second touch when two or more fingers are down, so a joystick finger does not
+        // steer the camera.
+        int num = Mathf.Clamp(Input.touchCount, 1, 2);
+        if (Input.touchCount > 0 && Input.GetTouch(num - 1).phase == TouchPhase.Moved && !JoyStick.Contains(Input.GetTouch(num - 1).position))
+        {
+            velocityX += xSpeed * Input.GetTouch(num - 1).deltaPosition.x * 0.8f * Time.deltaTime;
+            velocityY += ySpeed * Input.GetTouch(num - 1).deltaPosition.y * 0.8f * Time.deltaTime;
+        }
+        rotationYAxis += velocityX;
+        rotationXAxis -= velocityY;
+        rotationXAxis = ClampAngle(rotationXAxis, yMinLimit, yMaxLimit);
+        Quaternion quaternion = Quaternion.Euler(base.transform.rotation.eulerAngles.x, base.transform.rotation.eulerAngles.y, 0f);
+        Quaternion quaternion2 = Quaternion.Euler(rotationXAxis, rotationYAxis, 0f);
+        Quaternion quaternion3 = quaternion2;
+        Vector3 a = new Vector3(0f, 0f, 0f - distance);
+        Vector3 vector = quaternion3 * a + target.position;
+        base.transform.rotation = quaternion3;
+        base.transform.position = vector;
+        camPos = vector;
+        camEulers = quaternion3.eulerAngles;
+        // Velocity eases toward zero each frame, so the orbit coasts after the finger lifts.
+        velocityX = Mathf.Lerp(velocityX, 0f, Time.deltaTime * smoothTime);
+        velocityY = Mathf.Lerp(velocityY, 0f, Time.deltaTime * smoothTime);
+    }
+
+    public static float ClampAngle(float angle, float min, float max)
+    {
+        // Wraps a single turn only, then limits pitch to the min and max.
+        if (angle < -360f)
+        {
+            angle += 360f;
+        }
+        if (angle > 360f)
+        {
+            angle -= 360f;
+        }
+        return Mathf.Clamp(angle, min, max);
+    }
+
+    public void setCamera()
+    {
+        base.transform.position = camPos;
+        base.transform.localEulerAngles = camEulers;
+        print("SetCamera Called");
+    }
+}
