@@ -68,7 +68,7 @@ public class GPSDemo : MonoBehaviour {
 		((PlayGamesPlatform)Social.Active).SignOut();
 	}
 
-	void OnAppllicationQuit(){
+	void OnApplicationQuit(){
 		OnLogOut();
 	}
 }

@@ -33,7 +33,9 @@ public class MoneyTaker : MonoBehaviour
 		GoogleIABManager.queryInventorySucceededEvent += queryInventorySucceededEvent;
 		GoogleIABManager.queryInventoryFailedEvent += queryInventoryFailedEvent;
 		GoogleIABManager.purchaseSucceededEvent += purchaseSucceededEvent;
+		GoogleIABManager.purchaseFailedEvent += purchaseFailedEvent;
 		GoogleIABManager.consumePurchaseSucceededEvent += consumePurchaseSucceededEvent;
+		GoogleIABManager.consumePurchaseFailedEvent += consumePurchaseFailedEvent;
 	}
 	
 	
@@ -45,7 +47,9 @@ public class MoneyTaker : MonoBehaviour
 		GoogleIABManager.queryInventorySucceededEvent -= queryInventorySucceededEvent;
 		GoogleIABManager.queryInventoryFailedEvent -= queryInventoryFailedEvent;
 		GoogleIABManager.purchaseSucceededEvent -= purchaseSucceededEvent;
+		GoogleIABManager.purchaseFailedEvent -= purchaseFailedEvent;
 		GoogleIABManager.consumePurchaseSucceededEvent -= consumePurchaseSucceededEvent;
+		GoogleIABManager.consumePurchaseFailedEvent -= consumePurchaseFailedEvent;
 	}
 
 	void queryInventoryFailedEvent (string obj)

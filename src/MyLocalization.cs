@@ -44,7 +44,6 @@ public class MyLocalization : MonoBehaviour {
     	remove_ads = thislanguagemanager.GetTextValue("IAP.noAds");
 		_lives = thislanguagemanager.GetTextValue("IAP.lives");
 		infinite = thislanguagemanager.GetTextValue("IAP.infinite");
-		// Shop is fetched but changeTextMesh never writes it to _shop.
 		Shop = thislanguagemanager.GetTextValue("IAP.shop");
     	changeTextMesh();
   	}
@@ -58,5 +57,6 @@ public class MyLocalization : MonoBehaviour {
 			lives[i].text = _lives;
 		}
 		_infinite.text = infinite;
+		_shop.text = Shop;
     }
 }
