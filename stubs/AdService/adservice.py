@@ -2,14 +2,14 @@
 """Stand-in for the house-ad service that Webservice calls (a plain replacement, not the real server).
 
 Listens on 127.0.0.1 and is reached as an HTTP proxy: start it, then run the game with
-http_proxy=http://127.0.0.1:PORT. A POST answers the ad list from ads.json beside this file,
-followed by a SOAP envelope (the game reads the JSON before the first '<'); any GET answers a blank
-placeholder PNG for an ad image. Usage: adservice.py [PORT] (0 or none: any free port; the port is
-printed on the first line)."""
+http_proxy=http://127.0.0.1:PORT. A POST answers the ad list from ads.json beside this file (or
+the data file given), followed by a SOAP envelope (the game reads the JSON before the first '<');
+any GET answers a blank placeholder PNG for an ad image. Usage: adservice.py [PORT [ADS_FILE]]
+(PORT 0 or none: any free port; the port is printed on the first line)."""
 import json, os, struct, sys, zlib
 from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
 
-ADS = os.path.join(os.path.dirname(os.path.abspath(__file__)), "ads.json")
+ADS = sys.argv[2] if len(sys.argv) > 2 else os.path.join(os.path.dirname(os.path.abspath(__file__)), "ads.json")
 
 
 def blank_png(width=64, height=64):

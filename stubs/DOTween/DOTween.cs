@@ -21,7 +21,7 @@ namespace DG.Tweening
 		{
 			if (!target) return false;
 			elapsed += dt;
-			float k = duration > 0 ? Math.Min(1, elapsed / duration) : 1;
+			float k = elapsed + 1e-4f < duration ? elapsed / duration : 1;
 			var v = get();
 			var n = from + (to - from) * k;
 			if (jumps > 0) n.y += jump * Math.Abs((float)Math.Sin(Math.PI * jumps * k));

@@ -20,7 +20,7 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		byte[] pixels;
+		internal byte[] pixels;
 		public Texture2D(int width, int height, TextureFormat format, bool mipChain)
 		{
 			this.width = width;
@@ -61,7 +61,7 @@ namespace UnityEngine
 			get
 			{
 				var image = ImageResult.FromMemory(bytes, StbImageSharp.ColorComponents.RedGreenBlue);
-				return new Texture2D(image.Width, image.Height, TextureFormat.RGB24, false);
+				return new Texture2D(image.Width, image.Height, TextureFormat.RGB24, false) { pixels = image.Data };
 			}
 		}
 
