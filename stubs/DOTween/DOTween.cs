@@ -23,8 +23,8 @@ namespace DG.Tweening
 			elapsed += dt;
 			float k = elapsed + 1e-4f < duration ? elapsed / duration : 1;
 			var v = get();
-			var n = from + (to - from) * k;
-			if (jumps > 0) n.y += jump * Math.Abs((float)Math.Sin(Math.PI * jumps * k));
+			var n = k < 1 ? from + (to - from) * k : to;
+			if (jumps > 0 && k < 1) n.y += jump * Math.Abs((float)Math.Sin(Math.PI * jumps * k));
 			set(new Vector3(axes[0] ? n.x : v.x, axes[1] ? n.y : v.y, axes[2] ? n.z : v.z));
 			return k < 1;
 		}
@@ -68,7 +68,14 @@ namespace DG.Tweening
 		public static Tweener DOLocalMoveZ(this Transform t, float end, float duration) => DOLocalAxis(t, 2, end, duration);
 		static Tweener DOLocalAxis(Transform t, int axis, float end, float duration) =>
 			Start(t, () => t.localPosition, v => t.localPosition = v, With(t.localPosition, axis, end), duration, axis);
-		public static Tweener DOLocalRotate(this Transform t, Vector3 end, float duration) => Start(t, () => t.localEulerAngles, v => t.localEulerAngles = v, end, duration);
+		// Turns the shortest way round on each axis, as DOTween's default rotate mode does.
+		public static Tweener DOLocalRotate(this Transform t, Vector3 end, float duration)
+		{
+			var tw = Start(t, () => t.localEulerAngles, v => t.localEulerAngles = v, end, duration);
+			float Near(float from, float to) => from + 360 * (float)Math.Round((to - from) / 360);
+			tw.from = new Vector3(Near(tw.from.x, end.x), Near(tw.from.y, end.y), Near(tw.from.z, end.z));
+			return tw;
+		}
 
 		public static Tweener DOJump(this Transform t, Vector3 end, float jumpPower, int numJumps, float duration)
 		{
