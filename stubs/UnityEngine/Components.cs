@@ -27,7 +27,6 @@ namespace UnityEngine
 				position = p;
 			}
 		}
-		public int childCount => children.Count;
 		public Transform GetChild(int index) => children[index];
 
 		public Vector3 position
@@ -132,7 +131,6 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 5;
 		public float aspect => Screen.width / (float)Screen.height;
 
