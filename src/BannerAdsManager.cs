@@ -12,10 +12,6 @@ public class BannerAdsManager : MonoBehaviour {
 	public string placementId = "banner";
 
 	void Awake(){
-		if(_instance && _instance != this){
-			Destroy(gameObject);
-			return;
-		}
 		_instance = this;
 		DontDestroyOnLoad(gameObject);
 	}

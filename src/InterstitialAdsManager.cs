@@ -12,10 +12,6 @@ public class InterstitialAdsManager : MonoBehaviour {
 	public string placementId = "video";
 
 	void Awake(){
-		if(_instance && _instance != this){
-			Destroy(gameObject);
-			return;
-		}
 		_instance = this;
 		DontDestroyOnLoad(gameObject);
 	}
