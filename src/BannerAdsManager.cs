@@ -3,7 +3,7 @@ using UnityEngine.Advertisements;
 
 /// <summary>
 /// Banner ad on the "BannerAds" object, kept across scenes; ShopMenuMgr destroys it once ads are
-/// bought off.
+/// bought off, and the banner goes with it.
 /// </summary>
 public class BannerAdsManager : MonoBehaviour {
 
@@ -22,5 +22,10 @@ public class BannerAdsManager : MonoBehaviour {
 
 	public void HideBannerAd(){
 		Advertisement.Banner.Hide();
+	}
+
+	// The service shows the banner apart from this object, so it is taken down when the object goes.
+	void OnDestroy(){
+		HideBannerAd();
 	}
 }

@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Goal of a level: the ball reaching it stops, the time record "best~current" is saved, a first
-/// clear of the furthest level unlocks nextLevel, and the level-complete screen shows.
+/// Goal of a level: the ball reaching it stops, the level's checkpoint and timer routines stop,
+/// the time record "best~current" is saved, a first clear of the furthest level unlocks nextLevel,
+/// the level's seconds go to the leaderboard, and the level-complete screen shows.
 /// </summary>
 public class EndOfLvl : MonoBehaviour {
 
@@ -19,6 +20,7 @@ public class EndOfLvl : MonoBehaviour {
 	void OnTriggerEnter(Collider c){
 		if(c.CompareTag("Player")){
 			c.attachedRigidbody.isKinematic = true;
+			checkPointMgr._instance.StopAllCoroutines();
 			string current = checkPointMgr._instance.timeRecord;
 			string best = current;
 			if(PlayerPrefs.HasKey("timerec"+thislvl)){
@@ -33,6 +35,7 @@ public class EndOfLvl : MonoBehaviour {
 				PlayerPrefs.SetString("curLevel",nextLevel);
 				PlayerPrefs.SetInt("CheckPoint",0);
 			}
+			GPSDemo._instance.OnAddScoreToLeaderBorad(checkPointMgr._instance.totalLevelSeconds);
 			levelCompleteScreen.SetActive(true);
 		}
 	}

@@ -96,12 +96,13 @@ public class FBSharing : MonoBehaviour {
 			Debug.Log("ShareLink success!");
 			// The +10 reward applies only in life mode; it goes into PlayerPrefs "Life" first,
 			// then into the live counter if the ball is active, e.g. 3 stored lives become 13.
-			if(forceToBall._instance.isLife){
+			// With no ball (the home screen's zero-life screen) lives are limited.
+			if(!forceToBall._instance || forceToBall._instance.isLife){
 				int temp_Life_p3;
 				temp_Life_p3 = PlayerPrefs.GetInt("Life");
 				temp_Life_p3 +=10;
 				PlayerPrefs.SetInt("Life",temp_Life_p3);
-				if(forceToBall._instance.isActiveAndEnabled){
+				if(forceToBall._instance && forceToBall._instance.isActiveAndEnabled){
 					forceToBall._instance.life_of_player = temp_Life_p3;
 				}
 				if(homeenvio._instance){

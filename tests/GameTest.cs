@@ -42,6 +42,11 @@ public abstract class GameTest
 		button.SendMessage("OnMouseUp");
 	}
 
-	/// <summary>The persistent ad objects as the home screen holds them.</summary>
-	protected static void Ads() => On(Add<BannerAdsManager>("BannerAds"), Add<InterstitialAdsManager>("InterstitialAds"));
+	/// <summary>The persistent ad and "GooglePlayGames" objects as the home screen holds them.</summary>
+	protected static GPSDemo Ads()
+	{
+		var g = Add<GPSDemo>("GooglePlayGames");
+		On(Add<BannerAdsManager>("BannerAds"), Add<InterstitialAdsManager>("InterstitialAds"), g);
+		return g;
+	}
 }

@@ -46,12 +46,20 @@ public class HomeScreenTests : GameTest
 		PlayerPrefs.SetString("curLevel", "Lvl15");
 		Assert.Equal("NLvlScreen", PlayLoads());
 
+		var back = Make("homeSwitch", zero);
+		back.AddComponent<Collider>();
+		back.AddComponent<Renderer>();
+		back.AddComponent<UIButtons>();
+		back.SetActive(true);
 		PlayerPrefs.SetInt("Life", 0);
 		Press(play);
 		Host.Run(0.5);
 		Assert.True(zero.activeSelf);
 		Assert.False(main.activeSelf);
 		Assert.Equal("NLvlScreen", Application.loadedLevelName);
+		Assert.Contains("NullReferenceException", log.ToString());
+		Press(back);
+		Assert.True(main.activeSelf);
 		home.gameObject.SetActive(false);
 		home.gameObject.SetActive(true);
 		Assert.False(levelButton.GetComponent<Collider>().enabled);

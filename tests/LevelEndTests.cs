@@ -1,3 +1,5 @@
+using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
@@ -58,7 +60,10 @@ public class LevelEndTests : GameTest
 	[Fact]
 	public void GoalSavesTimesUnlocksNextAndScreenLoads()
 	{
-		Ads();
+		var gps = Ads();
+		gps.leaderboard = "LB";
+		Host.Frame();
+		gps.LogIn();
 		Save(4, 0, "Lvl3");
 		Level("Lvl3", "Lvl4", 75);
 		Assert.Equal(("01:15~01:15", "Lvl4", 0, true), (P("timerecLvl3"), P("curLevel"), PlayerPrefs.GetInt("CheckPoint"), ball.isKinematic));
@@ -73,6 +78,11 @@ public class LevelEndTests : GameTest
 		Object.Destroy(s);
 		Level("Lvl3", "Lvl4", 100);
 		Assert.Equal(("01:15~01:40", "Lvl4", 2), (P("timerecLvl3"), P("curLevel"), PlayerPrefs.GetInt("CheckPoint")));
+		Host.Run(0.5);
+		Object.Destroy(s);
+		Level("Lvl3", "Lvl4", 9);
+		Host.Run(0.5);
+		Assert.Equal("75 75 9", string.Join(" ", Regex.Matches(log.ToString(), @"LB: (\d+)").Select(m => m.Groups[1].Value)));
 	}
 
 	[Fact]

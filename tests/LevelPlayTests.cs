@@ -127,6 +127,13 @@ public class LevelPlayTests : GameTest
 		b.position = V(20, 0, 0);
 		Host.Run(.2);
 		Equal((2, 11, "00:11", true), (P("CheckPoint"), P("LTLvl1"), m.timerDisplay.text, m.board.activeSelf));
+		var e = Add<EndOfLvl>("Goal");
+		(e.thislvl, e.nextLevel, e.levelCompleteScreen) = ("Lvl1", "Lvl2", Make("Done"));
+		On(e);
+		b.position = V(31, 0, 0);
+		e.SendMessage("OnTriggerEnter", bc);
+		Host.Run(1);
+		Equal((0, "Lvl2"), (P("CheckPoint"), PlayerPrefs.GetString("curLevel")));
 	}
 
 	[Fact]

@@ -141,17 +141,23 @@ public class MenuTests : GameTest
 		Host.Run(0.7);
 		Assert.Equal((false, 1), (UnityEngine.Advertisements.Advertisement.Banner.isShowing, UnityEngine.Advertisements.Advertisement.shown));
 		Assert.Equal("111111100000000000000011111111", string.Concat(g.tickmarks.Concat(g.locks).Select(t => t.activeSelf ? 1 : 0)));
+		Swipe(700); Swipe();
+		if (g.lvlName == "Lvl1") Swipe();
 		for (int n = 2; n < 15; n++)
 		{
-			Swipe();
+			if (n > 2) Swipe();
 			var sky = n is >= 6 and <= 8 ? "snow" : n >= 12 ? "lava" : "normal";
 			Assert.Equal($"{n} {n < 8} Lvl{n} {sky}_sky_front {sky}_sky_back board_{(n is >= 9 and <= 11 ? "water" : "normal")}",
 				$"{g.levelNo.text} {g.playButon.GetComponent<Collider>().enabled} " + string.Join(" ", r.Select(e => e.material.mainTexture.name)));
 		}
 		Swipe(700); Swipe(700);
+		if (g.lvlName == "Lvl13") Swipe(700);
 		Assert.Equal("Lvl12", Load(B<lvlScreenBtns>("GoTo")));
 		Swipe(300, 400); Assert.Equal("Lvl12", g.lvlName);
 		Swipe(); Swipe(); Swipe();
 		Host.Run(3); Assert.Equal(g.Xmin, g.trans.position.x, 2);
+		Swipe(700);
+		if (g.lvlName == "Lvl14") Swipe(700);
+		Assert.Equal("Lvl13", g.lvlName);
 	}
 }

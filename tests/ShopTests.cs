@@ -62,7 +62,7 @@ public class ShopTests : GameTest
 		Assert.False(noAds.GetComponent<Collider>().enabled);
 		Assert.All(noAds.GetComponentsInChildren<Renderer>(), r => Assert.Equal(0.5f, r.material.color.a));
 		Assert.Equal(1, Pref("Ads"));
-		Assert.False(F("BannerAds") || F("InterstitialAds"));
+		Assert.False(F("BannerAds") || F("InterstitialAds") || UnityEngine.Advertisements.Advertisement.Banner.isShowing);
 	}
 
 	[Fact]
@@ -105,6 +105,7 @@ public class ShopTests : GameTest
 
 		Host.Reset();
 		Scene();
+		BannerAdsManager._instance.ShowBannerAd();
 		Pay("BuyNoAds");
 		AdsRemoved();
 		Pay("50lives_and_noAds");

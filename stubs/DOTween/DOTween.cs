@@ -1,6 +1,6 @@
 // Small working replacement for DOTween (DG.Tweening): the Transform tweens the scripts call. Each
-// tween moves its value linearly from where it is to the end value over its duration, advanced by
-// the engine's frames through a hidden runner object's Update.
+// tween moves its value linearly from where it stands when it first runs to the end value over its
+// duration, advanced by the engine's frames through a hidden runner object's Update.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -16,10 +16,19 @@ namespace DG.Tweening
 		internal bool[] axes = { true, true, true };
 		internal float duration, elapsed, jump;
 		internal int jumps;
+		internal bool begun, shortest;
 
 		internal bool Advance(float dt)
 		{
 			if (!target) return false;
+			if (!begun)
+			{
+				begun = true;
+				from = get();
+				// Turns the shortest way round on each axis, as DOTween's default rotate mode does.
+				float Near(float a, float b) => shortest ? a + 360 * (float)Math.Round((b - a) / 360) : a;
+				from = new Vector3(Near(from.x, to.x), Near(from.y, to.y), Near(from.z, to.z));
+			}
 			elapsed += dt;
 			float k = elapsed + 1e-4f < duration ? elapsed / duration : 1;
 			var v = get();
@@ -50,7 +59,7 @@ namespace DG.Tweening
 				DOTweenComponent.tweens.Clear();
 				DOTweenComponent.runner = new GameObject("[DOTween]").AddComponent<DOTweenComponent>();
 			}
-			var tw = new Tweener { target = t, get = get, set = set, from = get(), to = to, duration = duration };
+			var tw = new Tweener { target = t, get = get, set = set, to = to, duration = duration };
 			if (axis >= 0) tw.axes = new[] { axis == 0, axis == 1, axis == 2 };
 			DOTweenComponent.tweens.Add(tw);
 			return tw;
@@ -68,12 +77,10 @@ namespace DG.Tweening
 		public static Tweener DOLocalMoveZ(this Transform t, float end, float duration) => DOLocalAxis(t, 2, end, duration);
 		static Tweener DOLocalAxis(Transform t, int axis, float end, float duration) =>
 			Start(t, () => t.localPosition, v => t.localPosition = v, With(t.localPosition, axis, end), duration, axis);
-		// Turns the shortest way round on each axis, as DOTween's default rotate mode does.
 		public static Tweener DOLocalRotate(this Transform t, Vector3 end, float duration)
 		{
 			var tw = Start(t, () => t.localEulerAngles, v => t.localEulerAngles = v, end, duration);
-			float Near(float from, float to) => from + 360 * (float)Math.Round((to - from) / 360);
-			tw.from = new Vector3(Near(tw.from.x, end.x), Near(tw.from.y, end.y), Near(tw.from.z, end.z));
+			tw.shortest = true;
 			return tw;
 		}
 

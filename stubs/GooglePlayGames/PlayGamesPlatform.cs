@@ -1,6 +1,6 @@
 // Stand-in for Google Play Games (GooglePlayGames), a sign-in and leaderboard service: no network.
-// Authenticate signs a local player in, ReportScore keeps each board's best (highest) score, and
-// the leaderboard UI is logged.
+// Authenticate signs a local player in, ReportScore keeps each board's best score (the smallest:
+// the game's scores are times), and the leaderboard UI is logged.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -30,7 +30,7 @@ namespace GooglePlayGames
 
 		public void ReportScore(long score, string board, Action<bool> callback)
 		{
-			if (authenticated) best[board] = best.TryGetValue(board, out var b) ? Math.Max(b, score) : score;
+			if (authenticated) best[board] = best.TryGetValue(board, out var b) ? Math.Min(b, score) : score;
 			callback(authenticated);
 		}
 
