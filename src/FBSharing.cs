@@ -88,10 +88,10 @@ public class FBSharing : MonoBehaviour {
 		if(result.Cancelled || !string.IsNullOrEmpty(result.Error)){
 			Debug.Log("ShareLink Error: "+result.Error);
 		}
-		else if(!string.IsNullOrEmpty(result.PostId)){
-			Debug.Log(result.PostId);
-		}
 		else{
+			if(!string.IsNullOrEmpty(result.PostId)){
+				Debug.Log(result.PostId);
+			}
 			//post is successful
 			Debug.Log("ShareLink success!");
 			// The +10 reward applies only in life mode; it goes into PlayerPrefs "Life" first,
@@ -135,10 +135,10 @@ public class FBSharing : MonoBehaviour {
 		if(result.Cancelled || !string.IsNullOrEmpty(result.Error)){
 			Debug.Log("ShareLink Error: "+result.Error);
 		}
-		else if(!string.IsNullOrEmpty(result.PostId)){
-			Debug.Log(result.PostId);
-		}
 		else{
+			if(!string.IsNullOrEmpty(result.PostId)){
+				Debug.Log(result.PostId);
+			}
 			//post is successful
 			Debug.Log("ShareLink success!");
 		}

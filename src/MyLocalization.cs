@@ -33,13 +33,15 @@ public class MyLocalization : MonoBehaviour {
 			//using the english language as default language
 	 	}
 		LanguageManager languageManager = LanguageManager.Instance;
-		// Subscribes on every enable with no matching unsubscribe, so the handler can be added
-		// more than once.
+		// Subscribes on every enable and unsubscribes on disable.
 		languageManager.OnChangeLanguage += OnChangeLanguage;
 
 		// curlang must be 1..6; 0 or a larger value indexes outside langCode.
 		languageManager.ChangeLanguage(langCode[lang - 1]);
   	}
+	void OnDisable(){
+		LanguageManager.Instance.OnChangeLanguage -= OnChangeLanguage;
+	}
 	void OnChangeLanguage(LanguageManager thislanguagemanager){
     	remove_ads = thislanguagemanager.GetTextValue("IAP.noAds");
 		_lives = thislanguagemanager.GetTextValue("IAP.lives");

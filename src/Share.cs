@@ -26,6 +26,7 @@ public class Share : MonoBehaviour {
 		screenTexture.Apply();
 
 		byte[] dataToSave = screenTexture.EncodeToPNG();
+		Destroy(screenTexture);
 		// Name is to the second, so two shares in the same second write the same file.
 		string destination = Path.Combine(Application.persistentDataPath, System.DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png");
 
@@ -43,7 +44,7 @@ public class Share : MonoBehaviour {
 
 			intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), "Edge balance is an amazing Game");
 			intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), "SUBJECT");
-			intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+			intentObject.Call<AndroidJavaObject>("setType", "image/png");
 
 			// option for the intent launcher
 			AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");

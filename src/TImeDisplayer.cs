@@ -17,15 +17,19 @@ public class TImeDisplayer : MonoBehaviour {
 	void OnEnable(){
 		lang = PlayerPrefs.HasKey ("curlang") ? PlayerPrefs.GetInt ("curlang") : 1;
 		string level = EndOfLvl._instance.thislvl;
-		TimeRecords = PlayerPrefs.GetString ("timerec"+level);
+		// A level with no record yet reads as an empty "best~current".
+		TimeRecords = PlayerPrefs.HasKey ("timerec"+level) ? PlayerPrefs.GetString ("timerec"+level) : "~";
 		LanguageManager languageManager = LanguageManager.Instance;
-		// Subscribed on every enable and never removed, so handlers pile up across enables.
+		// Subscribed on every enable and removed on disable.
 		languageManager.OnChangeLanguage += OnChangeLanguage;
 		// Labels are filled by the change-language callback, which must run before displayTimeInfo
 		// uses them.
 		languageManager.ChangeLanguage (langCode [lang - 1]);
 
 		displayTimeInfo (TimeRecords);
+	}
+	void OnDisable(){
+		LanguageManager.Instance.OnChangeLanguage -= OnChangeLanguage;
 	}
 	void OnChangeLanguage(LanguageManager thislanguagemanager){
 		lang_time =  thislanguagemanager.GetTextValue ("GP.Time");

@@ -24,7 +24,7 @@ public class Webservice : MonoBehaviour {
 	void OnEnable(){
 		
 		Debug.Log ("PATH : "+Application.persistentDataPath + "/");
-		if (dict == null) {
+		if (dict == null || dict.Count == 0) {
 
 			POST ();
 
@@ -34,26 +34,27 @@ public class Webservice : MonoBehaviour {
 			// A random ad is shown only if its image is cached; otherwise the whole list is
 			// fetched again.
 			if (adPath != null && File.Exists (adPath)) {
-				DisplayAd ();
+				StartCoroutine (DisplayAd ());
 			} else {
 				POST ();
 			}
 		}
 	}
-	void DisplayAd(){
+	IEnumerator DisplayAd(){
 		string adPath = AdImagePath (dict [randomAdNo] ["PackageName"].ToString ());
 		if (adPath == null) {
 			Debug.Log ("Invalid PackageName : " + dict [randomAdNo] ["PackageName"].ToString ());
-			return;
+			yield break;
 		}
 		customAdPanel.SetActive (true);
 		linkToFarward = dict [randomAdNo] ["StoreURL"].ToString ();
 		Debug.Log ("Link to open : " + linkToFarward);
 		WWW imgwww = new WWW ("file://" + adPath);
-		// WWW on a local file is read without yielding here, relying on it finishing immediately.
+		// Even a local file loads over frames, so the image is read once the load is done.
+		yield return imgwww;
 		AdImage.transform.GetComponent<Image> ().sprite= Sprite.Create (imgwww.texture,new Rect(0,0,imgwww.texture.width, imgwww.texture.height),new Vector2(0.5f,0.5f), 100f, 0, SpriteMeshType.FullRect, Vector4.zero);
 	}
-	void POST(){
+	async void POST(){
 		Debug.Log ("Post Called");
 		HttpWebRequest webRequest = CreateWebRequest ();
 		XmlDocument xmlDoc = new XmlDocument ();
@@ -70,13 +71,13 @@ public class Webservice : MonoBehaviour {
                 </soap:Envelope>");
 		
 		try{
-			using (Stream stream = webRequest.GetRequestStream ()) {
+			using (Stream stream = await webRequest.GetRequestStreamAsync ()) {
 				xmlDoc.Save (stream);
 			}
 
-			using (WebResponse response = webRequest.GetResponse ()) {
+			using (WebResponse response = await webRequest.GetResponseAsync ()) {
 				using (StreamReader rd = new StreamReader (response.GetResponseStream ())) {
-					string soapResult = rd.ReadToEnd ();
+					string soapResult = await rd.ReadToEndAsync ();
 					// The JSON is taken as the text before the first '<' in the reply.
 					string[] parts = soapResult.Split('<');
                     Debug.Log (parts [0]);
@@ -109,7 +110,9 @@ public class Webservice : MonoBehaviour {
 				Debug.Log ("Error : " + imgwww.error);
 			}
 		}
-		DisplayAd ();
+		if (dict.Count > 0) {
+			StartCoroutine (DisplayAd ());
+		}
 	}
 	public HttpWebRequest CreateWebRequest (){
         Debug.Log ("CreateWebRequest Called");

@@ -86,10 +86,10 @@ public class checkPointMgr : MonoBehaviour
         if (curLvl == maxLvl)
         {
             setSeconds();
-            StartCoroutine(CalculateDistance());
+            StartCoroutine("CalculateDistance");
         }
         // timeCounter copies totalLevelSeconds when it starts, so setSeconds must run before it.
-        StartCoroutine(timeCounter());
+        StartCoroutine("timeCounter");
     }
 
     private void OnDisable()
@@ -99,8 +99,8 @@ public class checkPointMgr : MonoBehaviour
         {
             BannerAdsManager._instance.HideBannerAd();
         }
-        StopCoroutine(CalculateDistance());
-        StopCoroutine(timeCounter());
+        StopCoroutine("CalculateDistance");
+        StopCoroutine("timeCounter");
     }
 
     private void GetBall()

@@ -54,7 +54,7 @@ public class forceToBall : MonoBehaviour
         }
     }
 
-    private void Update()
+    private void FixedUpdate()
     {
         bool f = con.GetComponent<OnDown>().f;
         bool b = con.GetComponent<OnDown>().b;
@@ -93,6 +93,6 @@ public class forceToBall : MonoBehaviour
             rb.AddForce(b5, ForceMode.Force);
         }
         // Low drag while steering and high drag when idle, so the ball coasts briefly then slows.
-        rb.drag = ((f || b || r || l) ? 0.2f : 2f);
+        rb.drag = ((f || b || r || l || Input.GetKey(KeyCode.W) || Input.GetKey(KeyCode.S) || Input.GetKey(KeyCode.D) || Input.GetKey(KeyCode.A)) ? 0.2f : 2f);
     }
 }

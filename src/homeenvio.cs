@@ -125,6 +125,7 @@ public class homeenvio : MonoBehaviour
             string value3 = date.ToShortDateString();
             PlayerPrefs.SetString("LastPlayed", value3);
         }
+        SetLevelButton();
     }
 
     private System.Collections.IEnumerator AnimateDailyBonus()

@@ -98,14 +98,14 @@ public class keyHit : MonoBehaviour
 
     private void moveObject(bool b)
     {
-        // While a return is pending, a new touch does not restart the outward move but does start
+        // While a return is pending, a new touch neither restarts the outward move nor starts
         // another SetBack.
         if (!b)
         {
             objTrans.DOMove(targetPos, 6f);
         }
         // timeBreak of 0 or less moves the object once and never returns it.
-        if (timeBreak > 0f)
+        if (timeBreak > 0f && !b)
         {
             StartCoroutine(SetBack());
         }

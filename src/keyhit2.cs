@@ -64,8 +64,8 @@ public class keyhit2 : MonoBehaviour
         while (true)
         {
             // Y swings from -1.5 to 2.5 at 1.5 units per second; mul offsets the phase. X and Z
-            // are forced to 0.
-            trans.position = new Vector3(0f, Mathf.PingPong(1.5f * Time.time + mul, 4f) - 1.5f, 0f);
+            // stay where the obstacle started.
+            trans.position = new Vector3(curPos.x, Mathf.PingPong(1.5f * Time.time + mul, 4f) - 1.5f, curPos.z);
             yield return null;
         }
     }

@@ -13,7 +13,7 @@ public class remainingLifes : MonoBehaviour
 
     public bool isGameOverScreen;
 
-    private bool isLife;
+    private bool isLife = true;
 
     private void OnEnable()
     {

@@ -67,5 +67,10 @@ public class LanguageTests : GameTest
 
 		LanguageManager.Instance.ChangeLanguage("en-US");
 		Assert.Equal(en, Shop(s));
+		goal.thislvl = "Lvl9";
+		foreach (var c in new Component[] { s, d }) c.gameObject.SetActive(false);
+		On(d);
+		Assert.Equal(en, Shop(s));
+		Assert.Equal("Mejor tiempo : |Tiempo : ", Times(d));
 	}
 }

@@ -51,7 +51,7 @@ public class LevelEndTests : GameTest
 	void Save(int n, int inf, string lvl)
 	{
 		PlayerPrefs.SetInt("Life", n);
-		PlayerPrefs.SetInt("InfiniteLives", inf);
+		if (inf >= 0) PlayerPrefs.SetInt("InfiniteLives", inf);
 		PlayerPrefs.SetString("curLevel", lvl);
 	}
 
@@ -64,7 +64,7 @@ public class LevelEndTests : GameTest
 		gps.leaderboard = "LB";
 		Host.Frame();
 		gps.LogIn();
-		Save(4, 0, "Lvl3");
+		Save(4, -1, "Lvl3");
 		Level("Lvl3", "Lvl4", 75);
 		Assert.Equal(("01:15~01:15", "Lvl4", 0, true), (P("timerecLvl3"), P("curLevel"), PlayerPrefs.GetInt("CheckPoint"), ball.isKinematic));
 		Assert.Equal(("Best Time : 01:15", "Time : 01:15", ":  4", false), (best.text, cur.text, life.text, Banner));

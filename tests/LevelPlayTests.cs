@@ -61,7 +61,7 @@ public class LevelPlayTests : GameTest
 		Near(V(-3, 0, 0), Push(KeyCode.S));
 		Near(V(0, 0, -3), Push(KeyCode.D));
 		Near(V(0, 0, 3), Push(KeyCode.A));
-		Equal(2, rb.drag);
+		Equal(.2f, rb.drag);
 
 		Touch(400, 240, Began);
 		Push();
@@ -69,6 +69,7 @@ public class LevelPlayTests : GameTest
 		Near(V(7, 0, 0), Push());
 		Equal(.2f, rb.drag);
 		Touch(100, 300, Ended);
+		Push();
 		Near(Vector3.zero, Push());
 		Equal(2, rb.drag);
 
@@ -92,6 +93,10 @@ public class LevelPlayTests : GameTest
 		On(c2);
 		Host.Frame();
 		Near(t.position, c2.transform.position);
+
+		var v = new float[2];
+		for (int i = 0; i < 2; i++) { Host.FrameTime = .01 + .03 * i; rb.velocity = Vector3.zero; Input.keys.Add(KeyCode.W); Host.Run(.6); v[i] = rb.velocity.magnitude; }
+		Equal(v[0], v[1], 3);
 	}
 
 	checkPointMgr Level(string lvl)
@@ -228,7 +233,7 @@ public class LevelPlayTests : GameTest
 		Equal(x, o.tr.localPosition.x);
 		InRange(k.jack.transform.position.magnitude, 1e-6f, .08f);
 		Equal(5, pb.transform.eulerAngles.z, 3);
-		Near(V(0, 2.25f, 0), pp.transform.position);
+		Near(V(5, 2.25f, 5), pp.transform.position);
 
 		Host.Run(.5);
 		foreach (var g in s)

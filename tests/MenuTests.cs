@@ -29,12 +29,12 @@ public class MenuTests : GameTest
 		Host.Run(0.12); return Loaded;
 	}
 
-	homeenvio Home()
+	homeenvio Home(int life = 5)
 	{
 		var h = Add<homeenvio>("Home");
 		(h.levelButton, h.dailyBonus, h.bonusText) = (B<Collider>("L"), Make("B").transform, Make("T").transform);
 		h.stars = h.gameObject.AddComponent<ParticleSystem>();
-		PlayerPrefs.SetInt("Life", 5);
+		PlayerPrefs.SetInt("Life", life);
 		On(Add<GPSDemo>("GooglePlayGames"), h);
 		return h;
 	}
@@ -43,14 +43,15 @@ public class MenuTests : GameTest
 	public void DailyBonusOnce()
 	{
 		PlayerPrefs.SetString("LastPlayed", Day(-1));
-		var h = Home();
+		var h = Home(0);
 		Transform b = h.dailyBonus, t = h.bonusText;
+		var c = h.levelButton.GetComponent<Collider>();
 		var at = b.position = new Vector3(0, -4, 0);
 		t.localPosition = Vector3.forward;
-		Host.Run(0.4); Assert.Equal(5, Life);
-		Host.Run(1); Assert.Equal((15, Day(0), true), (Life, PlayerPrefs.GetString("LastPlayed"), b.position.y > 2));
+		Host.Run(0.4); Assert.Equal((0, false), (Life, c.enabled));
+		Host.Run(1); Assert.Equal((10, Day(0), true, true), (Life, PlayerPrefs.GetString("LastPlayed"), b.position.y > 2, c.enabled));
 		Host.Run(1.8); Assert.Equal((1.813f, 1.036f, true), (b.position.y, t.localPosition.x, h.stars.isPlaying));
-		Host.Run(1.5); Assert.Equal((at, Vector3.forward, 15), (b.position, t.localPosition, Life));
+		Host.Run(1.5); Assert.Equal((at, Vector3.forward, 10), (b.position, t.localPosition, Life));
 	}
 
 	[Theory, InlineData(0, 1, -5, 0), InlineData(1, -3, 5, -3), InlineData(0, 9, 5, 0)]

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -14,13 +15,16 @@ public class ShareAndAdsTests : GameTest, IDisposable
 	GameObject panel;
 	Image img;
 	Webservice w;
+	long held;
+
+	int N(string s) => log.ToString().Split(s).Length - 1;
 
 	// Starts the ad stand-in (same port every time: the proxy is read once) and enables the ad panel's Webservice.
 	void Serve(string data = "")
 	{
 		var r = AppContext.BaseDirectory;
 		while (!Directory.Exists(r + "/stubs")) r = Path.GetDirectoryName(r);
-		ads = Process.Start(new ProcessStartInfo("python3", $"{r}/stubs/AdService/adservice.py {port} {data}") { RedirectStandardOutput = true });
+		ads = Process.Start(new ProcessStartInfo("python3", $"{r}/stubs/AdService/adservice.py {port} {data}") { RedirectStandardOutput = true, Environment = { ["ADSERVICE_DELAY"] = "2" } });
 		port = int.Parse(ads.StandardOutput.ReadLine());
 		Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + port);
 		w = Add<Webservice>("Ads");
@@ -29,10 +33,14 @@ public class ShareAndAdsTests : GameTest, IDisposable
 		Again();
 	}
 
+	// Enables the panel, then runs frames until each request it sent is answered or has failed.
 	void Again()
 	{
 		w.gameObject.SetActive(false);
+		var t = Stopwatch.StartNew();
 		On(w);
+		held = t.ElapsedMilliseconds;
+		while (N("Post Called") > N("GetImageData") + N("Exc : ") && t.ElapsedMilliseconds < 9000) { Host.Frame(); Thread.Sleep(9); }
 		Host.Run(0.1);
 	}
 
@@ -55,7 +63,7 @@ public class ShareAndAdsTests : GameTest, IDisposable
 		Assert.Matches(@"/\d{4}-\d\d-\d\d-\d{6}\.png$", f);
 		Assert.Equal(Screen.height, StbImageSharp.ImageResult.FromMemory(File.ReadAllBytes(f)).Height);
 		Assert.Contains($"startActivity: setAction(ACTION_SEND); putExtra(EXTRA_STREAM, android.net.Uri(file://{f})); putExtra(EXTRA_TEXT, ", log.ToString());
-		Assert.Contains("setType(image/jpeg)", log.ToString());
+		Assert.Contains("setType(image/png)", log.ToString());
 		Assert.True(g.enabled);
 	}
 
@@ -63,6 +71,7 @@ public class ShareAndAdsTests : GameTest, IDisposable
 	public void AdsAreFetchedCachedShownAndOpened()
 	{
 		Serve();
+		Assert.InRange(held, 0, 999);
 		Assert.Equal(2, Directory.GetFiles(D, "com.*").Length);
 		Assert.True(panel.activeSelf);
 		Assert.Equal(64, img.sprite.texture.width);

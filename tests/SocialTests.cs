@@ -66,9 +66,11 @@ public class SocialTests : GameTest
 		ball.gameObject.SetActive(false);
 		Press(share);
 		Assert.Equal((23, 13), (PlayerPrefs.GetInt("Life"), ball.life_of_player));
+		FB.NextSharePostId = "p";
+		Press(share);
 		ball.isLife = false;
 		Press(share);
-		Assert.Equal(23, PlayerPrefs.GetInt("Life"));
+		Assert.Equal(33, PlayerPrefs.GetInt("Life"));
 
 		fb.FBLogin();
 		Assert.Equal(1, N("local-player"));

@@ -5,8 +5,9 @@ Listens on 127.0.0.1 and is reached as an HTTP proxy: start it, then run the gam
 http_proxy=http://127.0.0.1:PORT. A POST answers the ad list from ads.json beside this file (or
 the data file given), followed by a SOAP envelope (the game reads the JSON before the first '<');
 any GET answers a blank placeholder PNG for an ad image. Usage: adservice.py [PORT [ADS_FILE]]
-(PORT 0 or none: any free port; the port is printed on the first line)."""
-import json, os, struct, sys, zlib
+(PORT 0 or none: any free port; the port is printed on the first line). ADSERVICE_DELAY, if set,
+holds each POST's reply for that many seconds, as a slow network does."""
+import json, os, struct, sys, time, zlib
 from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
 
 ADS = sys.argv[2] if len(sys.argv) > 2 else os.path.join(os.path.dirname(os.path.abspath(__file__)), "ads.json")
@@ -30,6 +31,7 @@ class Handler(BaseHTTPRequestHandler):
 
     def do_POST(self):
         self.rfile.read(int(self.headers.get("Content-Length", 0)))
+        time.sleep(float(os.environ.get("ADSERVICE_DELAY", 0)))
         with open(ADS, encoding="utf-8") as f:
             ads = json.dumps(json.load(f))
         envelope = ('<?xml version="1.0" encoding="utf-8"?><soap:Envelope xmlns:soap="http://schemas.xmlsoap.org/soap/envelope/">'

@@ -1,7 +1,7 @@
 // Stand-in for the Facebook SDK (Facebook.Unity), a sign-in and sharing service: no network. Init
 // calls back, login signs the player in with the permissions asked, and a share completes with no
-// PostId unless a test's own call asks for a cancel or an error. Its dialogs hide the game and show
-// it again through the hide callback given to Init.
+// PostId unless a test's own call gives one or asks for a cancel or an error. Its dialogs hide the
+// game and show it again through the hide callback given to Init.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -44,9 +44,9 @@ namespace Facebook.Unity
 	{
 		static HideUnityDelegate onHide;
 		public static bool IsInitialized, IsLoggedIn;
-		/// <summary>Set by a test's own call: the next share is cancelled, or fails with this error.</summary>
+		/// <summary>Set by a test's own call: the next share is cancelled, fails with this error, or returns this post id.</summary>
 		public static bool CancelNextShare;
-		public static string NextShareError;
+		public static string NextShareError, NextSharePostId;
 
 		public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity)
 		{
@@ -73,9 +73,9 @@ namespace Facebook.Unity
 
 		static void Share(string what, FacebookDelegate<IShareResult> callback) => Dialog(() =>
 		{
-			var result = new Result { Cancelled = CancelNextShare, Error = NextShareError };
+			var result = new Result { Cancelled = CancelNextShare, Error = NextShareError, PostId = NextSharePostId };
 			CancelNextShare = false;
-			NextShareError = null;
+			NextShareError = NextSharePostId = null;
 			Debug.Log("FB: " + what);
 			callback(result);
 		});

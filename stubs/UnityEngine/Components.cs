@@ -56,7 +56,7 @@ namespace UnityEngine
 		public Vector3 position { get => transform.position; set => transform.position = value; }
 
 		public void AddForce(Vector3 force, ForceMode mode) =>
-			velocity += (mode == ForceMode.Force ? force / mass : force) * Time.deltaTime;
+			velocity += (mode == ForceMode.Force ? force / mass : force) * (float)Host.Step;
 
 		internal void Move(float dt)
 		{
@@ -178,7 +178,7 @@ namespace UnityEngine
 	{
 		public static float timeScale = 1;
 		public static float time => (float)Host.now;
-		public static float deltaTime => (float)(Host.Step * timeScale);
+		public static float deltaTime => (float)(Host.FrameTime * timeScale);
 	}
 
 	public enum KeyCode { A, D, S, W, Escape }

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): textures (real PNG encode and decode), WWW (real
-// file:// and http:// reads), sprites, UI images, and the Android Java bridge as a device stand-in
-// that records the Java calls made.
+// file:// and http:// reads, done from the next frame on), sprites, UI images, and the Android Java
+// bridge as a device stand-in that records the Java calls made.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -45,7 +45,9 @@ namespace UnityEngine
 		static readonly HttpClient http = new HttpClient();
 		public byte[] bytes;
 		public string error;
-		public bool isDone => true;
+		readonly long started = Host.frame;
+		// As in the engine, a load is done on a later frame at the earliest.
+		public bool isDone => Host.frame > started;
 
 		public WWW(string url)
 		{
@@ -60,6 +62,8 @@ namespace UnityEngine
 		{
 			get
 			{
+				// A load not done yet gives the engine's small dummy image.
+				if (!isDone) return new Texture2D(8, 8, TextureFormat.RGB24, false);
 				var image = ImageResult.FromMemory(bytes, StbImageSharp.ColorComponents.RedGreenBlue);
 				return new Texture2D(image.Width, image.Height, TextureFormat.RGB24, false) { pixels = image.Data };
 			}
