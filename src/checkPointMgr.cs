@@ -105,7 +105,7 @@ public class checkPointMgr : MonoBehaviour
 
     private void GetBall()
     {
-        int @int = PlayerPrefs.GetInt("Life");
+        int life = PlayerPrefs.GetInt("Life");
         print(checkPointIndex);
         isSpawned = true;
         // A saved checkpoint belongs to the furthest level only, so any other level spawns at
@@ -117,8 +117,8 @@ public class checkPointMgr : MonoBehaviour
         g.transform.position = checkPoints[checkPointIndex].position;
         if (forceToBall._instance.isLife)
         {
-            forceToBall._instance.life_of_player = @int;
-            lifeNumber.text = " X " + @int.ToString();
+            forceToBall._instance.life_of_player = life;
+            lifeNumber.text = " X " + life.ToString();
         }
         // For 10 seconds after spawning, CheckPointMessage shows no board, so the checkpoint you
         // spawn on is not announced.

@@ -30,10 +30,10 @@ public class forceToBall : MonoBehaviour
         _instance = this;
         if (PlayerPrefs.HasKey("InfiniteLives"))
         {
-            int @int = PlayerPrefs.GetInt("InfiniteLives");
+            int infiniteLives = PlayerPrefs.GetInt("InfiniteLives");
             // InfiniteLives == 1 means unlimited lives, so isLife is false; any other stored value
             // or no key means limited lives.
-            isLife = ((@int == 1) ? false : true);
+            isLife = ((infiniteLives == 1) ? false : true);
         }
         else
         {
@@ -44,7 +44,7 @@ public class forceToBall : MonoBehaviour
     private void Start()
     {
         isNavPressed = false;
-        rb = base.gameObject.GetComponent<Rigidbody>();
+        rb = gameObject.GetComponent<Rigidbody>();
         Screen.fullScreen = false;
         if (!isLife)
         {

@@ -12,12 +12,12 @@ public class forceToObs : MonoBehaviour
 
     private void Start()
     {
-        rb = base.gameObject.GetComponent<Rigidbody>();
+        rb = gameObject.GetComponent<Rigidbody>();
     }
 
     private void OnCollisionEnter(Collision col)
     {
-        if ((bool)col.collider.attachedRigidbody)
+        if (col.collider.attachedRigidbody)
         {
             tr.DOLocalMoveX(-2.21f, 1f);
         }
@@ -25,7 +25,7 @@ public class forceToObs : MonoBehaviour
 
     private void OnCollisionExit(Collision col)
     {
-        if ((bool)col.collider.attachedRigidbody)
+        if (col.collider.attachedRigidbody)
         {
             // Kills the tween mid-move, leaving tr wherever it stopped.
             tr.DOKill();

@@ -11,7 +11,7 @@ public class gohome : MonoBehaviour
 
     private void Start()
     {
-        t = base.transform;
+        t = transform;
         initScale = t.localScale;
     }
 

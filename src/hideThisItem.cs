@@ -9,7 +9,7 @@ public class hideThisItem : MonoBehaviour
 
     private void Start()
     {
-        go = base.transform.parent.gameObject;
+        go = transform.parent.gameObject;
     }
 
     private void OnMouseUp()

@@ -104,9 +104,9 @@ public class homeenvio : MonoBehaviour
         {
             if (PlayerPrefs.HasKey("Life"))
             {
-                int @int = PlayerPrefs.GetInt("Life");
-                @int += 10;
-                PlayerPrefs.SetInt("Life", @int);
+                int life = PlayerPrefs.GetInt("Life");
+                life += 10;
+                PlayerPrefs.SetInt("Life", life);
                 string value2 = date.ToShortDateString();
                 PlayerPrefs.SetString("LastPlayed", value2);
                 StartCoroutine(AnimateDailyBonus());

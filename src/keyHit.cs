@@ -59,7 +59,7 @@ public class keyHit : MonoBehaviour
         {
             return;
         }
-        base.transform.DOLocalMoveZ(-0.05f, 2f);
+        transform.DOLocalMoveZ(-0.05f, 2f);
         if (!isTransformMove && !isTransformRotate)
         {
             // Animation mode needs way with an Animator assigned, or anim is null here.
@@ -90,7 +90,7 @@ public class keyHit : MonoBehaviour
 
     private void OnCollisionExit(Collision col)
     {
-        if ((bool)col.collider.attachedRigidbody && !isTransformMove && !isTransformRotate)
+        if (col.collider.attachedRigidbody && !isTransformMove && !isTransformRotate)
         {
             anim.SetTrigger("Unlock");
         }

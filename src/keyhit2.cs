@@ -21,7 +21,7 @@ public class keyhit2 : MonoBehaviour
 
     private void Start()
     {
-        trans = base.transform;
+        trans = transform;
         curPos = trans.position;
         if (isRotate)
         {
@@ -35,16 +35,16 @@ public class keyhit2 : MonoBehaviour
 
     private void OnCollisionEnter(Collision col)
     {
-        if ((bool)col.collider.attachedRigidbody && !isPingPong && !isRotate)
+        if (col.collider.attachedRigidbody && !isPingPong && !isRotate)
         {
-            base.transform.DOLocalMoveZ(-0.05f, 2f);
+            transform.DOLocalMoveZ(-0.05f, 2f);
             jack.GetComponent<woodShake>().enabled = true;
         }
     }
 
     private void OnCollisionExit(Collision col)
     {
-        if ((bool)col.collider.attachedRigidbody && !isPingPong && !isRotate)
+        if (col.collider.attachedRigidbody && !isPingPong && !isRotate)
         {
         }
     }

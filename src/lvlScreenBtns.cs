@@ -9,7 +9,7 @@ public class lvlScreenBtns : MonoBehaviour
 
 	private void Start()
 	{
-		btnName = base.gameObject.name;
+		btnName = gameObject.name;
 	}
 
 	private void OnMouseUp()

@@ -17,17 +17,17 @@ public class remainingLifes : MonoBehaviour
 
     private void OnEnable()
     {
-        Debug.Log("remainingLifes ojb :" + base.name);
+        Debug.Log("remainingLifes ojb :" + name);
         // "Ads" of 0 means ads are shown.
         ad = PlayerPrefs.GetInt("Ads");
-        int @int = PlayerPrefs.GetInt("Life");
+        int life = PlayerPrefs.GetInt("Life");
         if (PlayerPrefs.HasKey("InfiniteLives"))
         {
             lifeParam = PlayerPrefs.GetInt("InfiniteLives");
             isLife = ((lifeParam == 1) ? false : true);
         }
         // Unlimited lives show no number.
-        lifeText.text = ((!isLife) ? string.Empty : (":  " + @int));
+        lifeText.text = ((!isLife) ? string.Empty : (":  " + life));
         if (isGameOverScreen)
         {
             Invoke("Inters2", 0.7f);

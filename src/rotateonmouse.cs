@@ -50,7 +50,7 @@ public class rotateonmouse : MonoBehaviour
     private void Start()
     {
         setCamera();
-        Vector3 eulerAngles = base.transform.eulerAngles;
+        Vector3 eulerAngles = transform.eulerAngles;
         rotationYAxis = eulerAngles.y;
         rotationXAxis = eulerAngles.x;
         // Overrides inspector speeds with 15.
@@ -58,7 +58,7 @@ public class rotateonmouse : MonoBehaviour
         ySpeed = 15f;
         // Rect starts below the screen bottom, so in practice it covers the lower-right half where
         // the joystick sits.
-        JoyStick = new Rect(Screen.width / 2, (float)(-Screen.height) / 1.5f, Screen.width, Screen.height);
+        JoyStick = new Rect(Screen.width / 2, -Screen.height / 1.5f, Screen.width, Screen.height);
     }
 
     private void Update()
@@ -78,13 +78,13 @@ public class rotateonmouse : MonoBehaviour
         rotationYAxis += velocityX;
         rotationXAxis -= velocityY;
         rotationXAxis = ClampAngle(rotationXAxis, yMinLimit, yMaxLimit);
-        Quaternion quaternion = Quaternion.Euler(base.transform.rotation.eulerAngles.x, base.transform.rotation.eulerAngles.y, 0f);
+        Quaternion quaternion = Quaternion.Euler(transform.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, 0f);
         Quaternion quaternion2 = Quaternion.Euler(rotationXAxis, rotationYAxis, 0f);
         Quaternion quaternion3 = quaternion2;
-        Vector3 a = new Vector3(0f, 0f, 0f - distance);
+        Vector3 a = new Vector3(0f, 0f, -distance);
         Vector3 vector = quaternion3 * a + target.position;
-        base.transform.rotation = quaternion3;
-        base.transform.position = vector;
+        transform.rotation = quaternion3;
+        transform.position = vector;
         camPos = vector;
         camEulers = quaternion3.eulerAngles;
         // Velocity eases toward zero each frame, so the orbit coasts after the finger lifts.
@@ -108,8 +108,8 @@ public class rotateonmouse : MonoBehaviour
 
     public void setCamera()
     {
-        base.transform.position = camPos;
-        base.transform.localEulerAngles = camEulers;
+        transform.position = camPos;
+        transform.localEulerAngles = camEulers;
         print("SetCamera Called");
     }
 }

@@ -29,10 +29,10 @@ public class waterLevel : MonoBehaviour
     private void SetWaterLevel()
     {
         int checkPointIndex = checkPointMgr._instance.checkPointIndex;
-        string @string = PlayerPrefs.GetString("curLevel");
+        string curLevel = PlayerPrefs.GetString("curLevel");
         // Four heights, one per checkpoint index 0 to 3; a higher index is out of range.
         waterPos = new float[4] { -5f, 2.2f, 6.5f, 12f };
-        if (Application.loadedLevelName.Equals(@string))
+        if (Application.loadedLevelName.Equals(curLevel))
         {
             waterPlane.position = new Vector3(InitWaterPos.x, waterPos[checkPointIndex], InitWaterPos.z);
         }
