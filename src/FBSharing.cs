@@ -98,12 +98,11 @@ public class FBSharing : MonoBehaviour {
 			// then into the live counter if the ball is active, e.g. 3 stored lives become 13.
 			// With no ball (the home screen's zero-life screen) lives are limited.
 			if(!forceToBall._instance || forceToBall._instance.isLife){
-				int temp_Life_p3;
-				temp_Life_p3 = PlayerPrefs.GetInt("Life");
-				temp_Life_p3 +=10;
-				PlayerPrefs.SetInt("Life",temp_Life_p3);
+				int life = PlayerPrefs.GetInt("Life");
+				life +=10;
+				PlayerPrefs.SetInt("Life",life);
 				if(forceToBall._instance && forceToBall._instance.isActiveAndEnabled){
-					forceToBall._instance.life_of_player = temp_Life_p3;
+					forceToBall._instance.life_of_player = life;
 				}
 				if(homeenvio._instance){
 					homeenvio._instance.SetHomeScreen();

@@ -17,9 +17,9 @@ public class GPSDemo : MonoBehaviour {
 		// this one gets destroyed.
 		_instance = this;
 		DontDestroyOnLoad(this.gameObject);
-		GameObject temp1 = GameObject.Find("GooglePlayGames");
-		if(temp1 != null && temp1!= gameObject){
-			Destroy(temp1);
+		GameObject leftover = GameObject.Find("GooglePlayGames");
+		if(leftover != null && leftover!= gameObject){
+			Destroy(leftover);
 		}
 		// isInited is static and is set only by a successful login, so Activate runs again on each
 		// Start until a login succeeds.

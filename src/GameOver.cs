@@ -58,21 +58,20 @@ public class GameOver : MonoBehaviour {
 
 	public void overGame(){
 		// In life mode one life is lost; otherwise the counter is reset to 10.
-		bool tempbol = forceToBall._instance.isLife;
-		if(tempbol){
+		if(forceToBall._instance.isLife){
 			forceToBall._instance.life_of_player -= 1;
 		}
 		else{
 			forceToBall._instance.life_of_player = 10;
 		}
-		int tempLife = forceToBall._instance.life_of_player;
+		int life = forceToBall._instance.life_of_player;
 		// Saves progress only when the level being played is the furthest one reached.
 		if(curLevel == maxLevel){
 			PlayerPrefs.SetString("curLevel",curLevel);
 		}
-		PlayerPrefs.SetInt("Life",tempLife);
+		PlayerPrefs.SetInt("Life",life);
 		// At zero lives the player goes to HomeScreen instead of the level menu.
-		if(tempLife <= 0){
+		if(life <= 0){
 			Application.LoadLevel("HomeScreen");
 		}
 		else{
@@ -97,10 +96,8 @@ public class GameOver : MonoBehaviour {
 
 	IEnumerator waterUp(){
 		while(true){
-			Vector3 temp_trans;
 			// Rises 0.06 units per second regardless of frame rate.
-			temp_trans = new Vector3(0,Time.deltaTime * 0.06f,0);
-			trans.position += temp_trans;
+			trans.position += new Vector3(0,Time.deltaTime * 0.06f,0);
 			yield return null;
 		}
 	}

@@ -75,8 +75,8 @@ public class checkPointMgr : MonoBehaviour
 
     private void OnEnable()
     {
-        int num = ((!PlayerPrefs.HasKey("Ads")) ? 0 : PlayerPrefs.GetInt("Ads"));
-        if (num == 0)
+        int ads = ((!PlayerPrefs.HasKey("Ads")) ? 0 : PlayerPrefs.GetInt("Ads"));
+        if (ads == 0)
         {
             BannerAdsManager._instance.ShowBannerAd();
         }
@@ -94,8 +94,8 @@ public class checkPointMgr : MonoBehaviour
 
     private void OnDisable()
     {
-        int num = ((!PlayerPrefs.HasKey("Ads")) ? 0 : PlayerPrefs.GetInt("Ads"));
-        if (num == 0)
+        int ads = ((!PlayerPrefs.HasKey("Ads")) ? 0 : PlayerPrefs.GetInt("Ads"));
+        if (ads == 0)
         {
             BannerAdsManager._instance.HideBannerAd();
         }

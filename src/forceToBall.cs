@@ -64,33 +64,29 @@ public class forceToBall : MonoBehaviour
         {
             // Forward is the direction from camera to ball, so "W" always pushes away from the
             // view.
-            Vector3 vector = rb.position - camDir.position;
-            vector.Normalize();
-            Vector3 b2 = vector * 7f;
+            Vector3 forward = rb.position - camDir.position;
+            forward.Normalize();
             // Forward uses Acceleration, ignoring mass, while other directions use Force and scale
             // with mass.
-            rb.AddForce(b2, ForceMode.Acceleration);
+            rb.AddForce(forward * 7f, ForceMode.Acceleration);
         }
         if (Input.GetKey(KeyCode.S) || b)
         {
-            Vector3 vector2 = camDir.position - rb.position;
-            vector2.Normalize();
-            Vector3 b3 = vector2 * 6f;
-            rb.AddForce(b3, ForceMode.Force);
+            Vector3 back = camDir.position - rb.position;
+            back.Normalize();
+            rb.AddForce(back * 6f, ForceMode.Force);
         }
         if (Input.GetKey(KeyCode.D) || r)
         {
-            Vector3 vector3 = camDir.TransformDirection(Vector3.right);
-            vector3.Normalize();
-            Vector3 b4 = vector3 * 6f;
-            rb.AddForce(b4, ForceMode.Force);
+            Vector3 right = camDir.TransformDirection(Vector3.right);
+            right.Normalize();
+            rb.AddForce(right * 6f, ForceMode.Force);
         }
         if (Input.GetKey(KeyCode.A) || l)
         {
-            Vector3 vector4 = camDir.TransformDirection(Vector3.left);
-            vector4.Normalize();
-            Vector3 b5 = vector4 * 6f;
-            rb.AddForce(b5, ForceMode.Force);
+            Vector3 left = camDir.TransformDirection(Vector3.left);
+            left.Normalize();
+            rb.AddForce(left * 6f, ForceMode.Force);
         }
         // Low drag while steering and high drag when idle, so the ball coasts briefly then slows.
         rb.drag = ((f || b || r || l || Input.GetKey(KeyCode.W) || Input.GetKey(KeyCode.S) || Input.GetKey(KeyCode.D) || Input.GetKey(KeyCode.A)) ? 0.2f : 2f);

@@ -84,20 +84,20 @@ public class homeenvio : MonoBehaviour
         {
             return;
         }
-        string text;
+        string lastPlayed;
         if (PlayerPrefs.HasKey("LastPlayed"))
         {
-            text = PlayerPrefs.GetString("LastPlayed");
+            lastPlayed = PlayerPrefs.GetString("LastPlayed");
         }
         else
         {
-            text = DateTime.Now.Date.ToShortDateString();
-            PlayerPrefs.SetString("LastPlayed", text);
+            lastPlayed = DateTime.Now.Date.ToShortDateString();
+            PlayerPrefs.SetString("LastPlayed", lastPlayed);
         }
-        DateTime date = DateTime.Now.Date;
+        DateTime today = DateTime.Now.Date;
         // The date string is written and parsed with the current culture's short date format.
-        DateTime value = Convert.ToDateTime(text);
-        TimeSpan timeSpan = date.Subtract(value);
+        DateTime lastDate = Convert.ToDateTime(lastPlayed);
+        TimeSpan timeSpan = today.Subtract(lastDate);
         // A day or more since last play adds 10 lives and stamps today; several missed days still
         // give only 10.
         if (timeSpan.Days >= 1)
@@ -107,8 +107,7 @@ public class homeenvio : MonoBehaviour
                 int life = PlayerPrefs.GetInt("Life");
                 life += 10;
                 PlayerPrefs.SetInt("Life", life);
-                string value2 = date.ToShortDateString();
-                PlayerPrefs.SetString("LastPlayed", value2);
+                PlayerPrefs.SetString("LastPlayed", today.ToShortDateString());
                 StartCoroutine(AnimateDailyBonus());
             }
             else
@@ -119,11 +118,10 @@ public class homeenvio : MonoBehaviour
         // A stored date in the future takes 10 lives back and resets the stamp to today.
         if (timeSpan.Days <= -1)
         {
-            int int2 = PlayerPrefs.GetInt("Life");
-            int2 -= 10;
-            PlayerPrefs.SetInt("Life", int2);
-            string value3 = date.ToShortDateString();
-            PlayerPrefs.SetString("LastPlayed", value3);
+            int life = PlayerPrefs.GetInt("Life");
+            life -= 10;
+            PlayerPrefs.SetInt("Life", life);
+            PlayerPrefs.SetString("LastPlayed", today.ToShortDateString());
         }
         SetLevelButton();
     }
@@ -156,14 +154,12 @@ public class homeenvio : MonoBehaviour
 
     public int getLifeNumber()
     {
-        int num = 0;
         if (PlayerPrefs.HasKey("Life"))
         {
             // Returns the stored count; only a missing key is seeded with 10.
-            return num = PlayerPrefs.GetInt("Life");
+            return PlayerPrefs.GetInt("Life");
         }
-        num = 10;
         PlayerPrefs.SetInt("Life", 10);
-        return num;
+        return 10;
     }
 }

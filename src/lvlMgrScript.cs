@@ -94,14 +94,13 @@ public class lvlMgrScript : MonoBehaviour
 	public void buttonSet()
 	{
 		curPage = LevelPopup._instance.page_no;
-		int num = levelNo;
 		for (int i = 0; i < lvlButtons.Length; i++)
 		{
 			// Maps slot i to a zero-based level number with five levels per page; with 5 buttons
 			// on page 2, slot 0 gives 5, meaning level 6.
-			int num2 = 5 * curPage - (lvlButtons.Length - i);
+			int levelIndex = 5 * curPage - (lvlButtons.Length - i);
 			// A button is open when its level is at or below the furthest reached.
-			if (num2 + 1 <= levelNo)
+			if (levelIndex + 1 <= levelNo)
 			{
 				lvlButtons[i].GetComponent<Collider>().enabled = true;
 				lvlButtons[i].GetComponent<Renderer>().material.mainTexture = unlocked;
@@ -118,8 +117,8 @@ public class lvlMgrScript : MonoBehaviour
 	{
 		// n is a 1-based slot here, unlike the 0-based loop above; on page 2 with 5 buttons, n=1
 		// loads "Lvl6".
-		int num = 5 * curPage - (lvlButtons.Length - n);
-		string levelName = "Lvl" + num;
+		int levelNumber = 5 * curPage - (lvlButtons.Length - n);
+		string levelName = "Lvl" + levelNumber;
 		Application.LoadLevel(levelName);
 	}
 }

@@ -69,24 +69,22 @@ public class rotateonmouse : MonoBehaviour
         }
         // Uses the second touch when two or more fingers are down, so a joystick finger does not
         // steer the camera.
-        int num = Mathf.Clamp(Input.touchCount, 1, 2);
-        if (Input.touchCount > 0 && Input.GetTouch(num - 1).phase == TouchPhase.Moved && !JoyStick.Contains(Input.GetTouch(num - 1).position))
+        int fingers = Mathf.Clamp(Input.touchCount, 1, 2);
+        if (Input.touchCount > 0 && Input.GetTouch(fingers - 1).phase == TouchPhase.Moved && !JoyStick.Contains(Input.GetTouch(fingers - 1).position))
         {
-            velocityX += xSpeed * Input.GetTouch(num - 1).deltaPosition.x * 0.8f * Time.deltaTime;
-            velocityY += ySpeed * Input.GetTouch(num - 1).deltaPosition.y * 0.8f * Time.deltaTime;
+            velocityX += xSpeed * Input.GetTouch(fingers - 1).deltaPosition.x * 0.8f * Time.deltaTime;
+            velocityY += ySpeed * Input.GetTouch(fingers - 1).deltaPosition.y * 0.8f * Time.deltaTime;
         }
         rotationYAxis += velocityX;
         rotationXAxis -= velocityY;
         rotationXAxis = ClampAngle(rotationXAxis, yMinLimit, yMaxLimit);
-        Quaternion quaternion = Quaternion.Euler(transform.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, 0f);
-        Quaternion quaternion2 = Quaternion.Euler(rotationXAxis, rotationYAxis, 0f);
-        Quaternion quaternion3 = quaternion2;
-        Vector3 a = new Vector3(0f, 0f, -distance);
-        Vector3 vector = quaternion3 * a + target.position;
-        transform.rotation = quaternion3;
-        transform.position = vector;
-        camPos = vector;
-        camEulers = quaternion3.eulerAngles;
+        Quaternion rotation = Quaternion.Euler(rotationXAxis, rotationYAxis, 0f);
+        Vector3 offset = new Vector3(0f, 0f, -distance);
+        Vector3 position = rotation * offset + target.position;
+        transform.rotation = rotation;
+        transform.position = position;
+        camPos = position;
+        camEulers = rotation.eulerAngles;
         // Velocity eases toward zero each frame, so the orbit coasts after the finger lifts.
         velocityX = Mathf.Lerp(velocityX, 0f, Time.deltaTime * smoothTime);
         velocityY = Mathf.Lerp(velocityY, 0f, Time.deltaTime * smoothTime);
