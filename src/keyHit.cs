@@ -47,7 +47,7 @@ public class keyHit : MonoBehaviour
             return;
         }
         // Exactly two supports are cached; supports needs at least two entries.
-        for (int i = 0; i < 2; i++)
+        for (int i = 0; i < allSupportPos.Length; i++)
         {
             allSupportPos[i] = supports[i].transform.position;
         }
@@ -78,7 +78,7 @@ public class keyHit : MonoBehaviour
             return;
         }
         // Loops over supports.Length but only two positions are cached, so more than two entries
-        // overflow allAllSupportPos.
+        // overflow allSupportPos.
         for (int i = 0; i < supports.Length; i++)
         {
             supports[i].transform.DOKill();
