@@ -15,7 +15,7 @@ public class LevelPopup : MonoBehaviour {
 	public TextMesh[] txts;
 	public Transform page;
 
-	Renderer red;
+	Renderer labelRenderer;
 
 	Vector3 pageOnePos;
 	Vector3 pageTwoPos;
@@ -33,7 +33,7 @@ public class LevelPopup : MonoBehaviour {
 		// signs.
 		localX = btns[0].localScale.x;
 
-		red = txts[0].GetComponent<Renderer>();
+		labelRenderer = txts[0].GetComponent<Renderer>();
 
 		// Page indicator positions for pages 1 to 3, in the page's local space.
 		pageOnePos = new Vector3(-0.0805f,-0.2213f,-0.485f);
@@ -77,9 +77,9 @@ public class LevelPopup : MonoBehaviour {
 		}
 	}
 	void FlipButtons(){
-		foreach(Transform tr in btns){
+		foreach(Transform btn in btns){
 			localX = -localX;
-			tr.DOScaleX(localX,0.3f);
+			btn.DOScaleX(localX,0.3f);
 		}
 	}
 
@@ -92,14 +92,14 @@ public class LevelPopup : MonoBehaviour {
 		// reaches 1 at t≈0.3.
 		BtnShield.SetActive (true);
 		// sharedMaterial changes every renderer using this material, so all labels fade together.
-		red.sharedMaterial.color = new Color(1,1,1,alpha);
+		labelRenderer.sharedMaterial.color = new Color(1,1,1,alpha);
 		
 		yield return new WaitForSeconds(0.15f);
 		
 		while (alpha < 1) {
 			t += Time.deltaTime;
 			alpha = Mathf.Lerp (0, 1, t*3.33f);
-			red.sharedMaterial.color = new Color(1,1,1,alpha);
+			labelRenderer.sharedMaterial.color = new Color(1,1,1,alpha);
 			yield return null;
 		}
 		BtnShield.SetActive (false);

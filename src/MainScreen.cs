@@ -14,7 +14,7 @@ public class MainScreen : MonoBehaviour {
 	public GameObject shopbg;
 	string btn;
 
-	Renderer red;
+	Renderer buttonRenderer;
 
 	int playerLife;
 
@@ -23,7 +23,7 @@ public class MainScreen : MonoBehaviour {
 	void Start () {
 		btn = gameObject.name;
 
-		red = gameObject.GetComponent<Renderer>();
+		buttonRenderer = gameObject.GetComponent<Renderer>();
 
 	}
 	void OnMouseDown()
@@ -150,7 +150,7 @@ public class MainScreen : MonoBehaviour {
 			t += Time.deltaTime;
 			// Fades to 0.6 alpha in 0.1 s, since t*10 reaches 1 at t=0.1.
 			alpha = Mathf.Lerp (1, 0.6f, t*10);
-			red.material.color = new Color(1,1,1,alpha);
+			buttonRenderer.material.color = new Color(1,1,1,alpha);
 			yield return null;
 		}
 	}
@@ -164,7 +164,7 @@ public class MainScreen : MonoBehaviour {
 		while (alpha < 1) {
 			t += Time.deltaTime;
 			alpha = Mathf.Lerp (0.6f, 1, t*10);
-			red.material.color = new Color(1,1,1,alpha);
+			buttonRenderer.material.color = new Color(1,1,1,alpha);
 			yield return null;
 		}
 	}

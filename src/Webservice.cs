@@ -17,20 +17,20 @@ public class Webservice : MonoBehaviour {
 	private string linkToFarward;
 	private string filePath;
 	/// <summary>
-	/// dict and randomAdNo are static, so the list is fetched once per process.
+	/// adList and randomAdNo are static, so the list is fetched once per process.
 	/// </summary>
-	private static JsonData dict;
+	private static JsonData adList;
 	private static int randomAdNo;
 	void OnEnable(){
 		
 		Debug.Log ("PATH : "+Application.persistentDataPath + "/");
-		if (dict == null || dict.Count == 0) {
+		if (adList == null || adList.Count == 0) {
 
 			POST ();
 
 		} else {
-		    randomAdNo = Random.Range (0, dict.Count);
-			string adPath = AdImagePath (dict [randomAdNo] ["PackageName"].ToString ());
+		    randomAdNo = Random.Range (0, adList.Count);
+			string adPath = AdImagePath (adList [randomAdNo] ["PackageName"].ToString ());
 			// A random ad is shown only if its image is cached; otherwise the whole list is
 			// fetched again.
 			if (adPath != null && File.Exists (adPath)) {
@@ -41,13 +41,13 @@ public class Webservice : MonoBehaviour {
 		}
 	}
 	IEnumerator DisplayAd(){
-		string adPath = AdImagePath (dict [randomAdNo] ["PackageName"].ToString ());
+		string adPath = AdImagePath (adList [randomAdNo] ["PackageName"].ToString ());
 		if (adPath == null) {
-			Debug.Log ("Invalid PackageName : " + dict [randomAdNo] ["PackageName"].ToString ());
+			Debug.Log ("Invalid PackageName : " + adList [randomAdNo] ["PackageName"].ToString ());
 			yield break;
 		}
 		customAdPanel.SetActive (true);
-		linkToFarward = dict [randomAdNo] ["StoreURL"].ToString ();
+		linkToFarward = adList [randomAdNo] ["StoreURL"].ToString ();
 		Debug.Log ("Link to open : " + linkToFarward);
 		WWW imgwww = new WWW ("file://" + adPath);
 		// Even a local file loads over frames, so the image is read once the load is done.
@@ -92,17 +92,17 @@ public class Webservice : MonoBehaviour {
 	}
 	IEnumerator GetImageData(string receivedjson){
 		Debug.Log ("GetImageData  called");
-		dict = JsonMapper.ToObject (receivedjson);
-		for (int i = 0; i < dict.Count; i++) {
-			string imageURL = dict [i]["ImageURL"].ToString ();
+		adList = JsonMapper.ToObject (receivedjson);
+		for (int i = 0; i < adList.Count; i++) {
+			string imageURL = adList [i]["ImageURL"].ToString ();
 			WWW imgwww = new WWW (imageURL);
 			// Images download one by one; failures are logged and skipped, and DisplayAd still
 			// runs for the random index.
 			yield return imgwww;
 			if (imgwww.isDone && string.IsNullOrEmpty (imgwww.error)) {
-				filePath = AdImagePath (dict [i]["PackageName"].ToString ());
+				filePath = AdImagePath (adList [i]["PackageName"].ToString ());
 				if (filePath == null) {
-					Debug.Log ("Invalid PackageName : " + dict [i]["PackageName"].ToString ());
+					Debug.Log ("Invalid PackageName : " + adList [i]["PackageName"].ToString ());
 					continue;
 				}
 				File.WriteAllBytes (filePath, imgwww.bytes);
@@ -110,7 +110,7 @@ public class Webservice : MonoBehaviour {
 				Debug.Log ("Error : " + imgwww.error);
 			}
 		}
-		if (dict.Count > 0) {
+		if (adList.Count > 0) {
 			StartCoroutine (DisplayAd ());
 		}
 	}

@@ -24,7 +24,7 @@ public class homeenvio : MonoBehaviour
 
     private Vector3 startPos;
 
-    private int isLife;
+    private int infiniteLives;
 
     private void Awake()
     {
@@ -41,7 +41,7 @@ public class homeenvio : MonoBehaviour
         Application.targetFrameRate = 60;
         if (PlayerPrefs.HasKey("InfiniteLives"))
         {
-            isLife = PlayerPrefs.GetInt("InfiniteLives");
+            infiniteLives = PlayerPrefs.GetInt("InfiniteLives");
         }
         Invoke("MakeLogin", 0.5f);
         Screen.fullScreen = false;
@@ -80,7 +80,7 @@ public class homeenvio : MonoBehaviour
     private void CheckForDailyBonus()
     {
         // Daily bonus applies only with limited lives.
-        if (isLife == 1)
+        if (infiniteLives == 1)
         {
             return;
         }

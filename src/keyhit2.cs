@@ -17,12 +17,12 @@ public class keyhit2 : MonoBehaviour
 
     private Transform trans;
 
-    private Vector3 curPos;
+    private Vector3 startPos;
 
     private void Start()
     {
         trans = transform;
-        curPos = trans.position;
+        startPos = trans.position;
         if (isRotate)
         {
             StartCoroutine(RotateObstacle());
@@ -65,7 +65,7 @@ public class keyhit2 : MonoBehaviour
         {
             // Y swings from -1.5 to 2.5 at 1.5 units per second; mul offsets the phase. X and Z
             // stay where the obstacle started.
-            trans.position = new Vector3(curPos.x, Mathf.PingPong(1.5f * Time.time + mul, 4f) - 1.5f, curPos.z);
+            trans.position = new Vector3(startPos.x, Mathf.PingPong(1.5f * Time.time + mul, 4f) - 1.5f, startPos.z);
             yield return null;
         }
     }
