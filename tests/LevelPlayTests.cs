@@ -41,7 +41,7 @@ public class LevelPlayTests : GameTest
 	}
 
 	[Fact]
-	public void J8_BallSteersAndCameraOrbits()
+	public void BallSteersAndCameraOrbits()
 	{
 		rotateonmouse.camEulers = V(0, 90, 0);
 		var cam = Add<rotateonmouse>("Cam");
@@ -118,7 +118,7 @@ public class LevelPlayTests : GameTest
 	}
 
 	[Fact]
-	public void J9_CheckpointsSaveProgressAndTime()
+	public void CheckpointsSaveProgressAndTime()
 	{
 		var m = Level("Lvl1");
 		var b = m.g.transform;
@@ -142,7 +142,7 @@ public class LevelPlayTests : GameTest
 	}
 
 	[Fact]
-	public void J9_OnlyTheSavedLevelResumes()
+	public void OnlyTheSavedLevelResumes()
 	{
 		foreach (var (lvl, x, time, wy) in new[] { ("Lvl3", 20f, "01:16", 6.5f), ("Lvl2", -5f, "00:01", 1f) })
 		{
@@ -162,7 +162,7 @@ public class LevelPlayTests : GameTest
 	}
 
 	[Fact]
-	public void J10_DeathAndLava()
+	public void DeathAndLava()
 	{
 		var f = Ball();
 		var zone = Add<GameOver>("Zone");
@@ -196,7 +196,7 @@ public class LevelPlayTests : GameTest
 	}
 
 	[Fact]
-	public void J11_Obstacles()
+	public void Obstacles()
 	{
 		bc = new GameObject("Ball").AddComponent<Collider>();
 		bc.gameObject.AddComponent<Rigidbody>();
